@@ -1,6 +1,4 @@
-using Acme.Collections;
 using Acme.Gui.Abstractions;
-using Acme.Gui.Manager;
 using Acme.Helpers;
 using Acme.Localization.Controllers;
 using Survival.Models;

@@ -1,4 +1,3 @@
-using Survival.Chest;
 using Survival.Drawers;
 using UnityEngine;
 using UnityEngine.UI;

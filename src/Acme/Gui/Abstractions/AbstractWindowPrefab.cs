@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Acme.Gui.Abstractions
+{
+    public abstract class AbstractWindowPrefab : MonoBehaviour
+    {
+        public abstract void Unlisten();
+    }
+}

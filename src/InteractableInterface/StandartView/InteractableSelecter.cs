@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace InteractableInterface.StandartView {
+	/// <summary>
+	/// The selection frame of a selectable button.
+	/// </summary>
+	public class InteractableSelecter : MonoBehaviour {
+	}
+}

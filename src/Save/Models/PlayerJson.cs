@@ -1,0 +1,7 @@
+namespace Save.Models
+{
+    public class PlayerJson
+    {
+        public int Level;
+    }
+}

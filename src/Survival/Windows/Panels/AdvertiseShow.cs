@@ -1,0 +1,7 @@
+namespace Survival.Windows.Panels
+{
+    public class AdvertiseShow
+    {
+        public bool IsAdvertiseShowNow { get; set; }
+    }
+}
