@@ -17,10 +17,11 @@ namespace Survival.Widgets.UI.Button {
 			if(_showAnimator == null) Awake();
 			if(_showAnimator == null) return;
 
-			// With the animator inactive, visibility switches at once and this call's onEndHide is
-			// dropped.
+			// With the animator inactive, visibility switches at once, a hide ends at once and this
+			// call's onEndHide is dropped.
 			if(!_showAnimator.isActiveAndEnabled) {
 				gameObject.SetActive(state);
+				if(!state) EndHide();
 				return;
 			}
 			_onEndHide = onEndHide;
