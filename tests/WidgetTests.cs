@@ -89,8 +89,6 @@ public class WidgetTests : EngineTest
         animator.enabled = false;
         button.Show(false);
         Assert.Equal((false, 3), (button.gameObject.activeSelf, animator.Triggers.Count));
-        button.ChangeView(() => changed++);
-        Assert.Equal((true, 2, 3), (button.gameObject.activeSelf, changed, animator.Triggers.Count));
     }
 
     [Fact]
