@@ -192,12 +192,9 @@ namespace LocalPushNotification.StationPush
 
 		private void CreateBackPushes()
 		{
-			int secondPushId;
+			int firstMessage = DateTime.Today.DayOfYear % PUSH_COUNT;
 
-			var date = DateTime.Today;
-			secondPushId = date.DayOfYear % PUSH_COUNT;
-
-			for (int i = secondPushId; i < secondPushId + PUSH_COUNT; i++)
+			for (int i = firstMessage; i < firstMessage + PUSH_COUNT; i++)
 			{
 				string message = _localization.Get("LocalPush.Message", i.ToString());
 				string title = _localization.Get("LocalPush.Title", i.ToString());
@@ -238,24 +235,23 @@ namespace LocalPushNotification.StationPush
 			if (remainingTime <= 0)
 				return;
 			
-			var text = _localization.Get("GatchBoxPush.Message");
-			var message = _localization.Get("GatchBoxPush.Title");
+			var message = _localization.Get("GatchBoxPush.Message");
+			var title = _localization.Get("GatchBoxPush.Title");
 
-			if (message == "Exception")
+			if (title == "Exception")
 				return;
 			
 			_pushController.Controller.CancelPush(GATCH_BOX_PUSH_ID);
 
 			_pushController.Controller.SendPush(GATCH_BOX_PUSH_ID,
-				message, text,
+				title, message,
 				remainingTime);
 		}
 
 		private long GetTime(int day, float hour)
 		{
-			long time;
-			time = (DateTime.Today + TimeSpan.FromDays(day) + TimeSpan.FromHours(hour)).Ticks -
-			       DateTime.Now.Ticks;
+			long time = (DateTime.Today + TimeSpan.FromDays(day) + TimeSpan.FromHours(hour)).Ticks -
+			            DateTime.Now.Ticks;
 			time /= TimeSpan.TicksPerSecond;
 
 			return time;
