@@ -36,10 +36,10 @@ namespace MainScreen
 
             MyAdsManager.Instance.closeBanner();
             MyAdsManager.Instance.ShowAd(MyAdsTypes.AdsTypeBanner,"bannergame");
-            StartCoroutine(waitme(30));
+            StartCoroutine(RefreshBanner(30));
         }
         
-        IEnumerator  waitme(int seconds)
+        IEnumerator RefreshBanner(int seconds)
         {
             while (true)
             {
