@@ -16,7 +16,7 @@ namespace DefaultNamespace.MainScreen
         private readonly MainScreenWindow _view;
         private readonly SidePanelManager _sidePanel;
         private readonly MyVideoPlayer _videoPlayer;
-        private new readonly Loading _loading;
+        private readonly Loading _loading;
         private readonly IDataService _dataService;
         private readonly SubscriptionManager _subscriptionManager;
 
