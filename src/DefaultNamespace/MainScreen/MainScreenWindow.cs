@@ -124,10 +124,10 @@ namespace DefaultNamespace.MainScreen
             {
                 _expiredText.Activate();
 
-                string data = _subscription.GetPremiumExpired().ToLocalTime()
+                string date = _subscription.GetPremiumExpired().ToLocalTime()
                     .ToString("G", System.Globalization.CultureInfo.InstalledUICulture);
                 
-                _expiredText.text = _localization.Get("Subscription.Premium.Expired") + "\r\n" + data;
+                _expiredText.text = _localization.Get("Subscription.Premium.Expired") + "\r\n" + date;
                 
                 _openPremiumButton.Deactivate();
             }
